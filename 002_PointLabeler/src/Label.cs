@@ -85,12 +85,12 @@ namespace PointLabeler
         }
 
         /// <summary>
-        /// Boxes that only touch do not intersect.
+        /// Boxes that only touch do not intersect; a rounding error of the offsets is touching.
         /// </summary>
         public bool doesIntersect(Label other)
         {
             Rectangle2D inter = getRectangle().createIntersection(other.getRectangle());
-            return inter.getWidth() > 0 && inter.getHeight() > 0;
+            return inter.getWidth() > 1e-9 * getWidth() && inter.getHeight() > 1e-9 * getHeight();
         }
 
         public bool isOverlapping()

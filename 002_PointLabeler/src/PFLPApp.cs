@@ -29,9 +29,16 @@ namespace PointLabeler
         public static void registerAlgorithms()
         {
             algorithms.Clear();
-            algorithms.Add(null);
+            algorithms.Add(new ForceDirectedLabeling());
             algorithms.Add(new SimulatedAnnealing());
             algorithms.Add(new HirschLabeling());
+            algorithms.Add(new LeftmostHeuristic());
+            algorithms.Add(new CornerPlacement(0, "random placement"));
+            algorithms.Add(new ResizeLabels());
+            algorithms.Add(new CornerPlacement(Label.TOPLEFT, "top left"));
+            algorithms.Add(new CornerPlacement(Label.TOPRIGHT, "top right"));
+            algorithms.Add(new CornerPlacement(Label.BOTTOMLEFT, "bottom left"));
+            algorithms.Add(new CornerPlacement(Label.BOTTOMRIGHT, "bottom right"));
         }
 
         public static void onAlgorithmChanged(int index)

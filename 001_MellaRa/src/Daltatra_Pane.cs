@@ -417,6 +417,62 @@ namespace MellaRa
             Drawing d = (Drawing)lblComp.Owner;
             return d.ObjectSet.CountLines > 0;
         }
+        private bool LabelComponentIsVisible(Labels lblComp)
+        {
+            // Visible when the active window shows the component itself or a map that holds it.
+            Component shown = _activeWindow.Component;
+            return shown == lblComp || (shown.Type == ComponentType.map && (shown as Map).Layers.Contains(lblComp));
+        }
+
+        private void ApplySolution()
+        {
+            // Walks the labels as btnStart_Click handed them over, so label i is solution label i.
+            PointLabeler.Label[] solved = PFLPApp.solution.getLabels();
+            if (cbBoundingBox.Checked)
+            {
+                _noUpdate = true;
+                _boundingBox = _compSet["Bounding boxes"] as Drawing ?? _activeDocument.NewDrawing("Bounding boxes");
+                _noUpdate = false;
+                _boundingBox.ObjectSet.Clear();
+            }
+            int i = 0;
+            foreach (LabelSet ls in _labelSet)
+            {
+                foreach (Label l in ls)
+                {
+                    if (l.Link.Type == ObjectType.boundLabel)
+                        continue;
+                    if (i >= solved.Length)
+                        break;
+                    PointLabeler.Label s = solved[i++];
+                    Rectangle2D r = s.getRectangle();
+                    if (cbBoundingBox.Checked && !s.getUnplacable())
+                    {
+                        _boundingBox.ObjectSet.Add(new Manifold.Interop.Object(ObjectType.area,
+                            new Geom(new Rect(r.x, r.y, r.x + r.width, r.y + r.height))));
+                    }
+                    if (s.getNode().getPriority() == -1)
+                        continue;
+                    bool placed = !s.getUnplacable() && !s.isOverlapping();
+                    if (placed)
+                    {
+                        // The centre of the label's text goes to the centre of its solved box.
+                        l.X = r.x + r.width / 2;
+                        l.Y = r.y + r.height / 2;
+                        if (cbxAlgorithm.SelectedIndex == 5)
+                            l.Size = s.getNode().getSize();
+                    }
+                    if (cbSelectUnplaceable.Enabled && cbSelectUnplaceable.Checked)
+                        l.Select(!placed);
+                }
+            }
+            if (cbFixate.Checked)
+            {
+                foreach (Labels lbl in _labels)
+                    lbl.FixedScale = true;
+            }
+        }
+
         private void Report(string txt)
         {
             // The newest report is put above the older ones.

@@ -451,7 +451,7 @@ namespace MellaRa
                         _boundingBox.ObjectSet.Add(new Manifold.Interop.Object(ObjectType.area,
                             new Geom(new Rect(r.x, r.y, r.x + r.width, r.y + r.height))));
                     }
-                    if (s.getNode().getPriority() == -1)
+                    if (s.isFixed())
                         continue;
                     bool placed = !s.getUnplacable() && !s.isOverlapping();
                     if (placed)

@@ -48,7 +48,10 @@ namespace PointLabeler
         public double getOffsetVertical() { return offset_v; }
         public bool getUnplacable() { return unplacable; }
 
-        private bool isFixed() { return node.getPriority() == -1; }
+        /// <summary>
+        /// A label of priority -1 may not move.
+        /// </summary>
+        public bool isFixed() { return node.getPriority() == -1; }
 
         public void setUnplacable(bool u)
         {

@@ -110,32 +110,28 @@ namespace PointLabeler.search
             return best;
         }
 
-        private static bool isObstructed(Label l)
-        {
-            if (l.getUnplacable() || l.getNode().getPriority() == -1) return false;
-            return l.isOverlapping() ||
-                bestSlide(l)[2] < force(l, l.getOffsetHorizontal(), l.getOffsetVertical()) - EPSILON;
-        }
-
         protected override bool iterate()
         {
             for (int count = 0; count < labels.Length; count++)
             {
-                Label l = null;
-                while (l == null)
+                // An obstructed label overlaps, or its force would slide it.
+                Label l;
+                double current;
+                double[] next;
+                while (true)
                 {
                     if (obstructedLabels.Count == 0) return finish();
                     l = obstructedLabels.ElementAt(PFLPApp.random_generator.Next(obstructedLabels.Count));
-                    if (!isObstructed(l))
+                    if (!l.getUnplacable() && !l.isFixed())
                     {
-                        obstructedLabels.Remove(l);
-                        l = null;
+                        current = force(l, l.getOffsetHorizontal(), l.getOffsetVertical());
+                        next = bestSlide(l);
+                        if (l.isOverlapping() || next[2] < current - EPSILON) break;
                     }
+                    obstructedLabels.Remove(l);
                 }
 
                 double oh = l.getOffsetHorizontal(), ov = l.getOffsetVertical();
-                double current = force(l, oh, ov);
-                double[] next = bestSlide(l);
                 if (next[2] >= current - EPSILON)
                 {
                     // It cannot slide: it jumps to another corner or edge middle.

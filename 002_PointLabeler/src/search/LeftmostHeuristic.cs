@@ -48,7 +48,7 @@ namespace PointLabeler.search
             foreach (Label l in PFLPApp.solution.getLabels())
             {
                 l.setUnplacable(true);
-                if (!l.getUnplacable())
+                if (l.isFixed())
                 {
                     fixedBoxes.Add(l.getRectangle());
                     continue;

@@ -43,7 +43,7 @@ namespace PointLabeler.search
             Label l = labels[i];
             PointFeature f = l.getNode();
             double size = f.getSize() * STEP;
-            if (f.getPriority() == -1 || size < startSize[i] / 2) return !unplace(l);
+            if (l.isFixed() || size < startSize[i] / 2) return !unplace(l);
 
             using (Font font = new Font(f.getFont(), (float)size))
             {

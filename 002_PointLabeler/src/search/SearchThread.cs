@@ -46,8 +46,11 @@ namespace PointLabeler.search
         /// </summary>
         protected bool unplace(Label l)
         {
-            l.setUnplacable(true);
-            if (l.getUnplacable()) return true;
+            if (!l.isFixed())
+            {
+                l.setUnplacable(true);
+                return true;
+            }
             bool changed = false;
             foreach (Label n in l.getNeighbours())
             {

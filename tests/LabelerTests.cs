@@ -122,6 +122,21 @@ public class LabelerTests
     }
 
     [Fact]
+    public void SemaphoreWakesEveryWaiterThatHasAPermit()
+    {
+        PointLabeler.Semaphore sem = new PointLabeler.Semaphore();
+        List<Thread> waiters = new List<Thread>();
+        for (int i = 0; i < 2; i++)
+        {
+            waiters.Add(new Thread(sem.acquire) { IsBackground = true });
+            waiters[i].Start();
+        }
+        Thread.Sleep(200);
+        lock (sem) { sem.release(); sem.release(); }   // before the first woken waiter runs
+        foreach (Thread t in waiters) Assert.True(t.Join(2000));
+    }
+
+    [Fact]
     public void DumpSolutionWritesOneLinePerLabel()
     {
         Solution s = new Solution(new Instance(new List<PointFeature> {

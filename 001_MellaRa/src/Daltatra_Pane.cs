@@ -294,6 +294,7 @@ namespace MellaRa
                         System.Drawing.Font myFont = new System.Drawing.Font(l.FontFace, (float)l.Size, fStyle);
 
                         System.Drawing.SizeF sizef = textMeasurer.MeasureString(l.Text, myFont);
+                        myFont.Dispose();
 
                         Geom geom = l.Link.Geom;
 

@@ -11,7 +11,7 @@ namespace MellaRa
     {
         public static string getUrl()
         {        
-            return string.Format(url, getHostName() + " (" + getIPs() + ")", System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString(), getUserName(), System.Reflection.Assembly.GetExecutingAssembly().GetName().Name);
+            return string.Format(url, Uri.EscapeDataString(getHostName() + " (" + getIPs() + ")"), System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString(), Uri.EscapeDataString(getUserName()), System.Reflection.Assembly.GetExecutingAssembly().GetName().Name);
         }
 
         public static string getUserName()
@@ -190,6 +190,7 @@ namespace MellaRa
                     {
                         System.Net.HttpWebRequest aRequest = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(getUrl());
                         System.Net.HttpWebResponse aResponse = (System.Net.HttpWebResponse)aRequest.GetResponse();
+                        aResponse.Close();
                     }
                     catch
                     {

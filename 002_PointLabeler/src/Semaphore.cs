@@ -33,11 +33,9 @@ namespace PointLabeler
         /// </summary>
         [MethodImpl(MethodImplOptions.Synchronized)]
         public void release() {
-	        // A waiter can only exist while the count is 0, so one pulse wakes one waiter per
-	        // release.
-	        if (counter == 0) {
-		        Monitor.Pulse(this);
-	        }
+	        // Pulses on every release: a woken waiter may not have taken its permit yet, so the
+	        // count can be above 0 while others still wait.
+	        Monitor.Pulse(this);
 	        counter++;
 	    }
 

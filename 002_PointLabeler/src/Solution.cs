@@ -17,7 +17,7 @@ namespace PointLabeler
         }
 
         private Instance instance = null;
-        private Label[] labels = null;
+        private Label[] labels = new Label[0];
         private Semaphore sem = new Semaphore(1);
 
         public Solution(Instance inst, bool init_solution) 
@@ -25,8 +25,7 @@ namespace PointLabeler
             instance = inst;
             if (instance != null) 
             {
-                // A null instance leaves labels null, so setNeighbours would then fail on
-                // labels.Count().
+                // A null instance leaves labels empty.
                 labels = new Label[instance.getNodes().Count()];
                 for (int i = 0; i < instance.getNodes().Count(); i++)
                     labels[i] = new Label(instance.getNodes()[i], i);
@@ -197,8 +196,7 @@ namespace PointLabeler
         // Concurrent Access
         public void acquireAccess() 
         {
-            // An interrupt is only logged, so the caller continues without holding the permit and
-            // a later release raises the count above one.
+            // An interrupt is logged and passed on, so the caller never runs without the permit.
             try 
             {
                 sem.acquire();
@@ -206,6 +204,7 @@ namespace PointLabeler
             catch (ThreadInterruptedException)
             {
                 Console.WriteLine("acquire_access() interrupted!");
+                throw;
             }	
         }
 
@@ -222,37 +221,43 @@ namespace PointLabeler
         internal void dumpSolution(String filename) 
         {
             System.Globalization.CultureInfo cultureInfo = new System.Globalization.CultureInfo("en-US");
-            // Fixes the decimal point as '.' for the file; this changes the culture of the calling
-            // thread for good.
+            // Fixes the decimal point as '.' for the file; the thread's own culture comes back
+            // afterwards.
+            System.Globalization.CultureInfo oldCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
             System.Threading.Thread.CurrentThread.CurrentCulture = cultureInfo;
 
             try 
             { 
-                System.IO.StreamWriter fos = new System.IO.StreamWriter(filename);
-                String result = "";
-                for (int i = 0; i < labels.Count(); i++) 
+                using (System.IO.StreamWriter fos = new System.IO.StreamWriter(filename))
                 {
-                    Label l = labels[i];
-                    PointFeature f = l.getNode();
-                    // Line format: (x,y) width height "text" (left,top) flag, numbers to two
-                    // decimals; flag 1 means placed without overlap.
-                    result = "(" + r100(f.getX()) + "," + r100(f.getY()) + ") ";
-                    result += r100(l.getWidth()) + " " + r100(l.getHeight()) + " ";
-                    result += '\"' + f.getText() + "\" ";
-                    result += "(" + r100(l.getTopleft().x) + "," + r100(l.getTopleft().y) + ") ";
-                    if (l.getUnplacable() || l.isOverlapping()) 
-                        result += "0";
-                    else 
-                        result += "1"; 
+                    String result = "";
+                    for (int i = 0; i < labels.Count(); i++) 
+                    {
+                        Label l = labels[i];
+                        PointFeature f = l.getNode();
+                        // Line format: (x,y) width height "text" (left,top) flag, numbers to two
+                        // decimals; flag 1 means placed without overlap.
+                        result = "(" + r100(f.getX()) + "," + r100(f.getY()) + ") ";
+                        result += r100(l.getWidth()) + " " + r100(l.getHeight()) + " ";
+                        result += '\"' + f.getText() + "\" ";
+                        result += "(" + r100(l.getTopleft().x) + "," + r100(l.getTopleft().y) + ") ";
+                        if (l.getUnplacable() || l.isOverlapping()) 
+                            result += "0";
+                        else 
+                            result += "1"; 
 
-                    result += "\n";
-                    fos.Write(result);
+                        result += "\n";
+                        fos.Write(result);
+                    }
                 }
-                fos.Close();
             } 
             catch (System.IO.IOException e) 
             {
                 throw e;
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = oldCulture;
             }
         }
 

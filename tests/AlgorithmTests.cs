@@ -25,8 +25,8 @@ public class AlgorithmTests
     public void LeftmostPlacesAllThatFitAndNeverOverlaps()
     {
         // four labels fit around one point only at its four corners
-        List<PointFeature> v = new List<PointFeature> { Point(5, 5), Point(5, 5), Point(5, 5), Point(5, 5) };
-        Solution s = Run(3, v);
+        List<PointFeature> features = new List<PointFeature> { Point(5, 5), Point(5, 5), Point(5, 5), Point(5, 5) };
+        Solution s = Run(3, features);
         Assert.Equal(4, s.countLabeledCities());
         Assert.False(s.existsOverlapping());
 
@@ -61,10 +61,10 @@ public class AlgorithmTests
         using (Font font = new Font("Arial", 10))
             box = m.MeasureString("Label", font);
         double w = box.Width * 0.05, h = box.Height * 0.05;
-        List<PointFeature> v = new List<PointFeature>();
+        List<PointFeature> features = new List<PointFeature>();
         for (int i = 0; i < 20; i++)
-            v.Add(new PointFeature(i % 5 * 0.75 * w, i / 5 * 0.8 * h, 1, "Label", w, h, "Arial", 10));
-        Solution s = Run(5, v);
+            features.Add(new PointFeature(i % 5 * 0.75 * w, i / 5 * 0.8 * h, 1, "Label", w, h, "Arial", 10));
+        Solution s = Run(5, features);
         AssertNoOverlap(s);
         Assert.Contains(s.getLabels(), l => !l.getUnplacable() && l.getNode().getSize() < 10 && l.getWidth() < w);
         foreach (PointLabeler.Label l in s.getLabels())

@@ -18,17 +18,17 @@ public class LabelerTests
     /// <summary>A 5 by 4 grid of points closer than their labels are wide.</summary>
     internal static List<PointFeature> Crowded()
     {
-        List<PointFeature> v = new List<PointFeature>();
-        for (int i = 0; i < 20; i++) v.Add(Point(i % 5 * 1.5, i / 5 * 0.8));
-        return v;
+        List<PointFeature> features = new List<PointFeature>();
+        for (int i = 0; i < 20; i++) features.Add(Point(i % 5 * 1.5, i / 5 * 0.8));
+        return features;
     }
 
     /// <summary>Runs an algorithm the way Daltatra_Pane.btnStart_Click does.</summary>
-    internal static Solution Run(int algorithm, List<PointFeature> v)
+    internal static Solution Run(int algorithm, List<PointFeature> features)
     {
         PFLPApp.registerAlgorithms();
         PFLPApp.onAlgorithmChanged(algorithm);
-        PFLPApp.onCreateInstanceFromList(v, "New solution");
+        PFLPApp.onCreateInstanceFromList(features, "New solution");
         PFLPApp.setOptionPointSelection(true);
         PFLPApp.onStartAlgorithm();
         while (PFLPApp.isBusy()) Thread.Sleep(10);

@@ -17,7 +17,7 @@ namespace MellaRa
         private ComponentSet _compSet = null;
         private List<Labels> _labels = new List<Labels>();
         private List<LabelSet> _labelSet = new List<LabelSet>();
-        private List<PointFeature> v = new List<PointFeature>();
+        private List<PointFeature> _features = new List<PointFeature>();
         private List<int> _labelSetSize = new List<int>();
         private Drawing _boundingBox = null;
         private int MAX_LABELS = 20;
@@ -275,7 +275,7 @@ namespace MellaRa
                 PFLPApp.ratioWidth = ratioWidth;
                 PFLPApp.ratioHeight = ratioHeight;
 
-                v.Clear();
+                _features.Clear();
                 int Count = 0;
                 foreach (LabelSet ls in _labelSet)
                 {
@@ -313,12 +313,12 @@ namespace MellaRa
                         // features are handed to the solver. The limit is 20 by default, 0 when
                         // the licence is illegal and int.MaxValue when registered.
                         if (Count < MAX_LABELS)
-                            v.Add(p);
+                            _features.Add(p);
                         Count++;
                     }
                 }
 
-                PFLPApp.onCreateInstanceFromList(v, "New solution");
+                PFLPApp.onCreateInstanceFromList(_features, "New solution");
                 PFLPApp.setOptionPointSelection(cbPointSelection.Checked);
                 PFLPApp.onStartAlgorithm();
                 // The wait cursor is set again because the message boxes shown above can reset it.

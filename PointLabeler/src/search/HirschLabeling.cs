@@ -33,7 +33,7 @@ namespace PointLabeler.search
 	  private static int METHOD1 = 1 ;
 	  private static int METHOD2 = 2 ;
 
-	  private int nInterations = 0 ;
+	  private int nIterations = 0 ;
 	  
 	  public HirschLabeling() 
       {
@@ -76,7 +76,7 @@ namespace PointLabeler.search
 		    labels[i].moveTo(0, labels[i].getHeight());
 	      }
 	      
-	      nInterations = 0 ;
+	      nIterations = 0 ;
 	      
 	      computeOverlapVectors() ;
 	  }
@@ -85,7 +85,7 @@ namespace PointLabeler.search
       {
         // The check runs before the increment, so up to MAX_ITERATIONS + 1 sweeps can happen
         // before giving up.
-        if (nInterations > MAX_ITERATIONS) 
+        if (nIterations > MAX_ITERATIONS) 
         { 
             if (PFLPApp.getOptionPointSelection()) cleanupSolution(solution);
             return true;
@@ -95,12 +95,12 @@ namespace PointLabeler.search
         // above.
         if (!solution.existsOverlapping()) return true;
 
-        nInterations++;
+        nIterations++;
     	    
 	    computeOverlapVectors();
         // Five of every six sweeps slide labels gradually; every sixth jumps labels to a box edge
         // chosen by the vector's sign.
-        if( (( nInterations % 6) != 0))
+        if( (( nIterations % 6) != 0))
 		    mapSweep(METHOD1);
 	    else
 		    mapSweep(METHOD2);

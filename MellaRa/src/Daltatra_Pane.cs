@@ -269,8 +269,8 @@ namespace MellaRa
                 // This converts screen pixels to the units of the active window's bounds. For
                 // example, bounds 5000 wide shown in a 1000 px window give 5 per pixel, so a label
                 // measured at 40 px wide becomes 200 units wide.
-                double ratioWidth = (double)manifoldViewPort.Width / manifoldViewPortWidth;
-                double ratioHeight = (double)manifoldViewPort.Height / manifoldViewPortHeight;
+                double ratioWidth = manifoldViewPort.Width / manifoldViewPortWidth;
+                double ratioHeight = manifoldViewPort.Height / manifoldViewPortHeight;
 
                 PFLPApp.ratioWidth = ratioWidth;
                 PFLPApp.ratioHeight = ratioHeight;
@@ -587,7 +587,6 @@ namespace MellaRa
 
 
 
-        #region PartPerLabelFormatting
         private void btnReset_Click(object sender, EventArgs e)
         {
             ResetLabelPositions();
@@ -617,6 +616,5 @@ namespace MellaRa
                 l.PerLabelFormat = value;
             }
         }
-        #endregion
     }
 }

@@ -45,8 +45,8 @@ namespace PointLabeler.search
 		// Rounds each component to one decimal, e.g. 3.14159 becomes 3.1; out-of-range indices
 		// give null.
 		if ( i >= 0 && i < size )
-		  return "(" + (Math.Round(overlap_vectors[i,X]*(double)10)/(double)10) + ", " 
-		+ (Math.Round(overlap_vectors[i,Y]*(double)10)/(double)10) + ")" ;
+		  return "(" + (Math.Round(overlap_vectors[i,X]*10)/10) + ", " 
+		+ (Math.Round(overlap_vectors[i,Y]*10)/10) + ")" ;
 		else
 		  return null ;
 	  }
@@ -194,8 +194,8 @@ namespace PointLabeler.search
 
                   // Half the intersection is used on the assumption that the neighbour moves the
                   // other half.
-                  double intersect_horizontal = intersection.getWidth() / (double)2;
-                  double intersect_vertical = intersection.getHeight() / (double)2;
+                  double intersect_horizontal = intersection.getWidth() / 2;
+                  double intersect_vertical = intersection.getHeight() / 2;
 
                   // Sign points away from the neighbour's point; equal coordinates keep the
                   // positive sign.

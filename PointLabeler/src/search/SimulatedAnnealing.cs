@@ -222,7 +222,7 @@ namespace PointLabeler.search
             // always pass; worsening passes with probability exp(-delta/T).
             if ( deltaPenalty == 0 || 
                  (deltaPenalty > 0 && 
-                    (rand >= Math.Exp(-(double)deltaPenalty / temperature)))) 
+                    (rand >= Math.Exp(-deltaPenalty / temperature)))) 
             {
                 nRejected++;
             } 

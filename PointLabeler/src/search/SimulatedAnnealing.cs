@@ -128,13 +128,13 @@ namespace PointLabeler.search
                 if (!l.getUnplacable()) 
                 {
                     if (l.isTopLeft()) 
-                        currentPosition = 1;
+                        currentPosition = Label.TOPLEFT;
                     else if (l.isTopRight()) 
-                        currentPosition = 2;
+                        currentPosition = Label.TOPRIGHT;
                     else if (l.isBottomLeft()) 
-                        currentPosition = 3;
+                        currentPosition = Label.BOTTOMLEFT;
                     else if (l.isBottomRight()) 
-                        currentPosition = 4;
+                        currentPosition = Label.BOTTOMRIGHT;
                     else
                         Console.WriteLine("should be never reached [0]!");
                 }
@@ -179,13 +179,13 @@ namespace PointLabeler.search
                 newLabel.setUnplacable(false);
                 switch (nextPosition) 
                 {
-                    case 1: newLabel.moveTo(Label.TOPLEFT); 
+                    case Label.TOPLEFT: newLabel.moveTo(Label.TOPLEFT); 
                             break;
-                    case 2: newLabel.moveTo(Label.TOPRIGHT); 
+                    case Label.TOPRIGHT: newLabel.moveTo(Label.TOPRIGHT); 
                             break;
-                    case 3: newLabel.moveTo(Label.BOTTOMLEFT); 
+                    case Label.BOTTOMLEFT: newLabel.moveTo(Label.BOTTOMLEFT); 
                             break;
-                    case 4: newLabel.moveTo(Label.BOTTOMRIGHT); 
+                    case Label.BOTTOMRIGHT: newLabel.moveTo(Label.BOTTOMRIGHT); 
                             break;
                 }
 
